@@ -323,12 +323,11 @@ namespace UnityEngine
             public double wake;
         }
 
-        /// <summary>Removes every object, coroutine and touch, so a new scene can be built.</summary>
+        /// <summary>Removes every object and coroutine, so a new scene can be built.</summary>
         public static void Clear()
         {
             Objects.Clear();
             routines.Clear();
-            Input.touches = new Touch[0];
             time = 0;
         }
 
