@@ -124,7 +124,7 @@ public static class Program
                     Get(word[1]).SendMessage("OnTriggerEnter", Get(word[2]).GetComponent<Collider>());
                     break;
                 case "exit":
-                    Get(word[1]).SendMessage("OnCollisionExit", new Collision { gameObject = Get(word[2]) });
+                    Get(word[1]).SendMessage("OnTriggerExit", Get(word[2]).GetComponent<Collider>());
                     break;
                 case "show":
                     Show();

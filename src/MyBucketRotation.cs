@@ -73,6 +73,7 @@ public class MyBucketRotation : MonoBehaviour
                             PlayerPrefs.SetInt("VehicleSwitch", 1);
                             hudScript.VehicleSwitch();
                             EndPoint.SetActive(true);
+                            mudOnTruck = 0;
 
                         }
                         MudImage.SetActive(false);
@@ -126,7 +127,7 @@ public class MyBucketRotation : MonoBehaviour
     }
 
     /// <summary>
-    /// check lets each contact count only once; OnCollisionExit clears it.
+    /// check lets each contact count only once; OnTriggerExit clears it.
     /// </summary>
     void OnTriggerEnter(Collider other)
     {
@@ -150,7 +151,7 @@ public class MyBucketRotation : MonoBehaviour
             PlayerPrefs.SetInt("Triggered", 1);
         }
     }
-    void OnCollisionExit(Collision other)
+    void OnTriggerExit(Collider other)
     {
         check = false;
 

@@ -53,7 +53,7 @@ public class touchrace : MonoBehaviour
             {
                 touch = Input.GetTouch(i);
                 myRay = Camra.ScreenPointToRay(touch.position);
-                if (Physics.Raycast(myRay, out hit))
+                if (Physics.Raycast(myRay, out hit) || touch.phase == TouchPhase.Ended)
                 {
                     // Values are set only when a press begins and are held until a touch ends.
                     if (touch.phase == TouchPhase.Began)
@@ -103,7 +103,7 @@ public class touchrace : MonoBehaviour
 
 
                     }
-                    // Ending any touch over a collider resets every button and all driving input,
+                    // Ending any touch, over a button or not, resets every button and all driving input,
                     // so lifting one finger also releases the others.
                     if (touch.phase == TouchPhase.Ended)
                     {

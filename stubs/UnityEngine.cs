@@ -189,11 +189,6 @@ namespace UnityEngine
         public float size = 1;
     }
 
-    public class Collision
-    {
-        public GameObject gameObject;
-    }
-
     public class Camera : Component
     {
         public Ray ScreenPointToRay(Vector3 position)

@@ -55,7 +55,7 @@ public class JobTests
     }
 
     [Fact]
-    public void DigCountsOnceUntilCollisionExit()
+    public void DigCountsOnceUntilTriggerExit()
     {
         Run("enter Bucket MudDetection", "enter Bucket MudDetection", "frames 1");
         Assert.Equal(0, PlayerPrefs.GetInt("Triggered"));
@@ -134,8 +134,6 @@ public class JobTests
         Assert.True(Get("Truck").transform.localEulerAngles.y > 20);
         truck.brake = 1;
         Run("touch Ended 50 50");
-        Assert.True(truck.raceOn);
-        Run("touch Ended 8 0");
         Assert.Equal((0f, 0f, false, 0f), (truck.steer, truck.accelerator, truck.raceOn, truck.brake));
         Assert.Equal("Race Right", Get("RaceTruck").GetComponent<SpriteRenderer>().sprite.name);
         Assert.Equal(1, Get("Race").GetComponent<SpriteRenderer>().color.a);
