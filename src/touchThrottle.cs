@@ -9,7 +9,7 @@ public class touchThrottle : MonoBehaviour
     private RaycastHit hit;
     private Ray myRay;
     public Touch touch;
-    private int myTouchCount;
+    private int myTouchIndex;
     public Transform throttle_button;
     public AudioClip adio;
 
@@ -69,7 +69,7 @@ public class touchThrottle : MonoBehaviour
                 // A touch that begins on the slider sets horn to 1. Only Start resets it here.
                 if (touch.phase == TouchPhase.Began)
                 {
-                    myTouchCount = i;
+                    myTouchIndex = i;
 
                     if (hit.collider.gameObject == this.gameObject)
                     {
@@ -78,7 +78,7 @@ public class touchThrottle : MonoBehaviour
                 }
                 if (touch.phase == TouchPhase.Moved)
                 {
-                    myTouchCount = i;
+                    myTouchIndex = i;
                     if (hit.collider.gameObject == this.gameObject)
                     {
                         Vector2 finger = Input.GetTouch(i).deltaPosition;

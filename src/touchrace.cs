@@ -10,7 +10,7 @@ public class touchrace : MonoBehaviour
     private RaycastHit hit;
     private Ray myRay;
     public Touch touch;
-    private int myTouchCount;
+    private int myTouchIndex;
     public GameObject raceTruck;
     public GameObject breakTruck;
     public GameObject raceButtonRight;
